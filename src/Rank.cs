@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Rank
+{
+    public string Name;
+    public Sprite Icon;
+    public int ScoreToGain;
+}
