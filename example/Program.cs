@@ -28,8 +28,9 @@ public static class Program
         if (w.Length == 0) return;
         switch (w[0])
         {
-            case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); Host.Step(Host.FrameSeconds); break;
-            case "call": Call(Find(w[1]), w[2], w.ElementAtOrDefault(3)); Host.Step(Host.FrameSeconds); break;
+            // Two frames after a click or a call, so that a scene it loads has started.
+            case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); Host.Run(2 * Host.FrameSeconds); break;
+            case "call": Call(Find(w[1]), w[2], w.ElementAtOrDefault(3)); Host.Run(2 * Host.FrameSeconds); break;
             case "type": Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2)); break;
             case "hold": Host.Run(Seconds(w[1]), true); break;
             case "wait": Host.Run(Seconds(w[1])); break;
@@ -66,7 +67,13 @@ public static class Program
                 : c is Slider s ? s.value.ToString("0.##", CultureInfo.InvariantCulture) : c is Image i ? "image " + (i.sprite ? i.sprite.name + " " : "") + i.color : null;
             if (!string.IsNullOrEmpty(value)) Console.WriteLine(c.name + ": " + value);
             if (c is ChickenMover m)
-                Console.WriteLine((m.isPlayer ? "player " : "bot ") + m.Name + ": x=" + X(m) + (m.Alive ? " alive" : " dead"));
+            {
+                var avatars = ChickenMover.getChildGameObject(m.gameObject, "AvatarsGO").transform;
+                Console.WriteLine((m.isPlayer ? "player " : "bot ") + m.Name + ": x=" + X(m) + (m.Alive ? " alive, " : " dead, ")
+                    + avatars.GetChild(avatars.childCount - 1).name.Replace("(Clone)", "") + ", scale " + m.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
+            }
+            if (c is Camera camera)
+                Console.WriteLine("camera: " + camera.transform.position);
             if (c is Booster b)
                 Console.WriteLine("booster " + b.boosterType + ": x=" + X(b));
         }

@@ -112,6 +112,7 @@ public static class Scenes
         matchMaking.AddComponent<MatchMaking>();
         Host.SetField(buy, "UIMatchMaking", Hidden(matchMaking));
         Host.FillFields(buy);
+        GameObject.Find("unlockTittle").GetComponent<Text>().text = "Unlock";
         var gui = new GameObject("Canvas").AddComponent<MenuGUI>();
         gui.playerInformation = _info;
         Host.FillFields(gui);
@@ -154,7 +155,11 @@ public static class Scenes
         Host.FillFields(ui);
         var gameOver = GameObject.Find("GameOverUI");
         Under(gameOver, "FinalRank", "FinalCrossed", "FinalStanding", "FinalScore", "FinalMoney", "TotalScore", "PlayerName",
-            "Score2XButton", "Money2XButton", "_scoreBenefitText", "_moneyBenefitText");
+            "Score2XButton", "Money2XButton");
+        Under(GameObject.Find("Score2XButton"), "_scoreBenefitText");
+        Under(GameObject.Find("Money2XButton"), "_moneyBenefitText");
+        foreach (var (name, label) in new[] { ("_startNextButton", "Next match"), ("ExitButton", "Exit"), ("_settingsButton", "Settings"), ("LeagueOkButton", "OK") })
+            GameObject.Find(name).AddComponent<Text>().text = label;
         Under(GameObject.Find("_deadPanel"), "_deadText");
         Under(league, "_changeLeagueMsg", "LeagueIcon");
         var rateUs = GameObject.Find("_RateUsPanel");

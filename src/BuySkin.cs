@@ -33,7 +33,10 @@ public class BuySkin : MonoBehaviour
                     if (Player.Instance.Silver >= playerInformation.characterClass.availableChikens[i].price)
                     {
                         PayMoney(index);
-                        Player.Instance.OwnedSkins.Add(playerInformation.characterClass.availableChikens[index].charID);
+                        // OwnedSkins returns a new list, so it is assigned back to keep the chicken.
+                        List<int> ownedSkins = Player.Instance.OwnedSkins;
+                        ownedSkins.Add(playerInformation.characterClass.availableChikens[index].charID);
+                        Player.Instance.OwnedSkins = ownedSkins;
                     }
                     else
                     {

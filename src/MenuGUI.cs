@@ -39,6 +39,7 @@ public class MenuGUI : MonoBehaviour
     void FixedUpdate()
     {
         chickenName.text = Settings.Instance.thisSkinRank +" " + playerInformation.characterClass.availableChikens[selectedCharacter.GetIndex()].charName;
+        silver.text = Player.Instance.Silver.ToString();
         LeagueIcon.sprite = Settings.Instance.LeagueInfo[Player.Instance.League].Icon;
     }
 

@@ -385,5 +385,6 @@ public class UiController : MonoBehaviour
     
     public void OnRestart()
     {
+        OnStartClick();
     }
 }
