@@ -31,13 +31,13 @@ public static class Scenes
         {
             chicken.chikenPrefab = new GameObject(chicken.charName);
             chicken.chikenPrefab.AddComponent<Animator>();
-            Box(chicken.chikenPrefab, new Vector3(0.8f, 1, 0.8f));
+            Box(chicken.chikenPrefab, new Vector3(0.8f, 1.2f, 0.8f));
         }
         _playerChicken = Chicken<ChickenMoverPlayer>("PlayerChicken");
         _botChicken = Chicken<ChickenMoverBot>("BotChicken");
         _car = new GameObject("Car") { tag = "Car" };
         _car.AddComponent<CarMover>();
-        Box(_car, new Vector3(1.6f, 1.5f, 3.5f));
+        Box(_car, new Vector3(1.6f, 0.8f, 3.5f));
         _booster = new GameObject("Booster");
         _booster.AddComponent<Booster>();
         Box(_booster, Vector3.one).isTrigger = true;

@@ -11,6 +11,8 @@ public class BoosterSpawner : MonoBehaviour
     public bool BoosterAlive;
 
     private const float Pause = 3f;
+    // Above the cars and within a chicken's reach, so that only the player picks it up.
+    private const float HoverHeight = 1.3f;
     private float _waited;
 
     void Awake()
@@ -26,7 +28,7 @@ public class BoosterSpawner : MonoBehaviour
         if (_waited < Pause)
             return;
         _waited = 0;
-        var booster = Instantiate(BoosterPrefab, new Vector3(Random.Range(-11.4f, 11.4f), 0, 0), Quaternion.identity);
+        var booster = Instantiate(BoosterPrefab, new Vector3(Random.Range(-11.4f, 11.4f), HoverHeight, 0), Quaternion.identity);
         booster.GetComponent<Booster>().boosterType = (Booster.BoosterType)Random.Range(0, 3);
         BoosterAlive = true;
     }
