@@ -325,6 +325,8 @@ public class GameTests
         Settings.Instance.GodMode = false;
         RunOver(player);
         Assert.False(player.Alive);
+        Host.Run(0.5f, true);
+        Assert.Equal(-11.4f, player.transform.position.x);
     }
 
     [Fact]
@@ -462,8 +464,8 @@ public class GameTests
     [Fact]
     public void RectUnionCoversAll()
     {
-        var a = new Rect(0, 0, 2, 1);
-        Assert.True(a.Union(new Rect(1, -1, 4, 1)) == Rect.MinMaxRect(0, -1, 5, 1));
+        var a = new Rect(1, 0, 2, 1);
+        Assert.True(a.Union(new Rect(2, -1, 4, 1)) == Rect.MinMaxRect(1, -1, 6, 1));
         Assert.True(a.Union() == a);
     }
 
