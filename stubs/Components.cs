@@ -16,9 +16,8 @@ namespace UnityEngine
 		public static int StringToHash(string name) => name.GetHashCode();
 		public void SetBool(int id, bool value) { _values[id] = value; }
 		public void SetFloat(int id, float value) { _values[id] = value; }
-		public bool GetBool(int id) => _values.TryGetValue(id, out var v) && (bool)v;
-		public float normalizedTime { get; private set; }
-		public void ForceStateNormalizedTime(float time) { normalizedTime = time; }
+		// Nothing is animated, so there is no state to move on.
+		public void ForceStateNormalizedTime(float time) { }
 	}
 
 	public class AudioSource : Behaviour
@@ -32,10 +31,10 @@ namespace UnityEngine
 		public void Play() { Debug.Log(gameObject.name + ": particles play"); }
 	}
 
-	public class Collider : Behaviour
+	public abstract class Collider : Behaviour
 	{
 		public bool isTrigger;
-		public virtual Bounds bounds => new Bounds { min = transform.position, max = transform.position };
+		public abstract Bounds bounds { get; }
 	}
 
 	public class BoxCollider : Collider

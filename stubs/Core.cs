@@ -27,7 +27,8 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
 		public static T Instantiate<T>(T original) where T : Object => (T)(Object)Host.Clone((GameObject)(Object)original, null);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object
+		// The clone keeps its local pose under the parent (the scripts never ask for the world one).
+		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace = false) where T : Object
 			=> (T)(Object)Host.Clone((GameObject)(Object)original, parent);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
@@ -63,7 +64,6 @@ namespace UnityEngine
 		}
 
 		internal void Attach(Component c) { c.gameObject = this; comps.Add(c); }
-		public GameObject gameObject => this;
 		public bool activeSelf => _active;
 		public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool CompareTag(string t) => tag == t;
@@ -108,8 +108,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public Transform transform => gameObject.transform;
-		public string tag => gameObject.tag;
-		public bool CompareTag(string t) => gameObject.CompareTag(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
