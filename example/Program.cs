@@ -28,9 +28,9 @@ public static class Program
         if (w.Length == 0) return;
         switch (w[0])
         {
-            // Two frames after a click or a call, so that a scene it loads has started.
-            case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); Host.Run(2 * Host.FrameSeconds); break;
-            case "call": Call(Find(w[1]), w[2], w.ElementAtOrDefault(3)); Host.Run(2 * Host.FrameSeconds); break;
+            // Three frames after a click or a call, so that a scene it loads has started and run a fixed step.
+            case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); Host.Run(3 * Host.FrameSeconds); break;
+            case "call": Call(Find(w[1]), w[2], w.ElementAtOrDefault(3)); Host.Run(3 * Host.FrameSeconds); break;
             case "type": Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2)); break;
             case "hold": Host.Run(Seconds(w[1]), true); break;
             case "wait": Host.Run(Seconds(w[1])); break;
