@@ -18,7 +18,6 @@ public static class Scenes
         Host.RegisterScene("Game", Game);
     }
 
-    public static PlayerInformation Info { get { MakeAssets(); return _info; } }
     public static GameObject Car { get { MakeAssets(); return _car; } }
     public static GameObject Booster { get { MakeAssets(); return _booster; } }
 

@@ -77,7 +77,7 @@ namespace UnityEngine
 		}
 		internal void SetActiveRaw(bool value) { _active = value; }
 
-		public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && !g.destroyed);
+		public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
