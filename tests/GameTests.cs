@@ -96,11 +96,11 @@ public class GameTests
         PlayerPrefs.SetInt("SkinRoadsFarmer", 15);
         Click("Icon1");
         Assert.Equal("Runner Farmer", Text("chickenName"));
-        Assert.Equal("15/30", Find("progressBarText").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("15/30", Tmp("progressBarText"));
         Assert.Equal(0.5f, Find("progressBar").GetComponent<Slider>().value);
         PlayerPrefs.SetInt("SkinRoadsNinja", 40);
         Click("Icon2");
-        Assert.Equal("40", Find("progressBarText").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("40", Tmp("progressBarText"));
         Assert.Equal(1f, Find("progressBar").GetComponent<Slider>().value);
     }
 
