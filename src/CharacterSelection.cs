@@ -70,6 +70,7 @@ public class CharacterSelection : MonoBehaviour
 
         }
 		_pickCharacter.UpdateIconsState();
+        UpdateSkinRank();
     }
 
     public void ToggleRigth()
@@ -89,6 +90,7 @@ public class CharacterSelection : MonoBehaviour
 
         }
 		_pickCharacter.UpdateIconsState();
+        UpdateSkinRank();
     }
 
 	public void Toggle(int n)

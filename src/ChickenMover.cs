@@ -264,16 +264,18 @@ public abstract class ChickenMover : MonoBehaviour
     created.transform.parent = getChildGameObject(gameObject, "AvatarsGO").transform;
     _animator = created.GetComponent<Animator>();
 
-    var i = GetComponentInChildren<BoxCollider>();
+    var i = created.GetComponentInChildren<BoxCollider>();
 
-    if (obj.GetComponent<BoxCollider>() != null)
+    if (created.GetComponent<BoxCollider>() != null)
     {
-            obj.GetComponent<BoxCollider>().enabled = false;
+            created.GetComponent<BoxCollider>().enabled = false;
     }
 
-    // The child collider's shape is copied to a BoxCollider on the root and the original is
-    // destroyed. CollisionRect reads the root collider.
-    var added = gameObject.AddComponent<BoxCollider>();
+    // The new avatar's collider shape is copied to the BoxCollider on the root, added by the first
+    // avatar, and the avatar's own is destroyed. CollisionRect reads the root collider.
+    var added = gameObject.GetComponent<BoxCollider>();
+    if (added == null)
+        added = gameObject.AddComponent<BoxCollider>();
     added.center = i.center;
     added.size = i.size;
     Destroy(i);
@@ -337,7 +339,6 @@ public abstract class ChickenMover : MonoBehaviour
         transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         GameObject.Find("PhoenixEgg").transform.localScale = new Vector3(20f, 20f, 20f);
         GameObject.Find("HatchTime_txt").AddComponent<CountDownTimer>();
-        Settings.Instance.bSecondLife = false;
         BoostersUI.Instance.OnPhoenixDeactivated();
         StartCoroutine(PhoenixRelease());
        
@@ -351,6 +352,7 @@ public abstract class ChickenMover : MonoBehaviour
         GameObject.Find("PhoenixEgg").transform.localScale = new Vector3(0f, 0f, 0f);
         Settings.Instance.PlayerSpeedBoost = 1f;
         Settings.Instance.bPhoenixActive = false;
+        Settings.Instance.bSecondLife = false;
     }
   //=========================================================================================
   internal ChickenMover.PathData CurrPath { get { return _path.current; } }

@@ -62,9 +62,9 @@ public class ChickenMoverBot : ChickenMover
         var roadStart = (PathPosition <= 0.5f ? CurrPath.posFrom : (CurrPath.posTo + CurrPath.posFrom) / 2);
 
 
-        // Stops a retreating bot near the lane edge so it waits there rather than backing further.
+        // Stops a retreating bot near its lane start so it waits there rather than backing further.
         if (Direction == Direction.Negative &&
-            Math.Abs(roadEnd - transform.position.x) < 0.5f)
+            Math.Abs(roadStart - transform.position.x) < 0.5f)
         {
             Stop();
         }

@@ -208,7 +208,7 @@ public class UiController : MonoBehaviour
                 Player.Instance.League++;
                 Analytics.LeagueChange(Player.Instance.League, Settings.Instance.LeagueInfo[Player.Instance.League].Name, 1);
                 // Buttons stay hidden until the league panel is dismissed.
-                yield return ShowNewLeague();
+                yield return ShowNewLeague(true);
             }
         }
         else if (Player.Instance.Score < league.ScoreToDownLeague)
@@ -217,7 +217,7 @@ public class UiController : MonoBehaviour
             {
                 Player.Instance.League--;
                 Analytics.LeagueChange(Player.Instance.League, Settings.Instance.LeagueInfo[Player.Instance.League].Name, -1);
-                yield return ShowNewLeague();
+                yield return ShowNewLeague(false);
             }
         }
 
@@ -226,10 +226,10 @@ public class UiController : MonoBehaviour
         GetComponent<RateUsCall>().Show();
     }
 
-    private IEnumerator ShowNewLeague(){
+    private IEnumerator ShowNewLeague(bool promoted){
         League league = Settings.Instance.LeagueInfo[Player.Instance.League];
 
-        _changeLeagueMsg.text = "<color=#FFFFFF>You were promoted <color=#FFFFFF><b>" + league.Name + "</b><color=#FFFFFF> league.";
+        _changeLeagueMsg.text = "<color=#FFFFFF>You were " + (promoted ? "promoted" : "relegated") + " <color=#FFFFFF><b>" + league.Name + "</b><color=#FFFFFF> league.";
         _changeLeague.SetActive(true);
         LeagueIcon.sprite = Settings.Instance.LeagueInfo[Player.Instance.League].Icon;
         _changeLeague.GetComponentInChildren<Button>().onClick.AddListener(()=>{

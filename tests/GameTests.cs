@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using ChickenRoad.Const;
 using TMPro;
 using UnityEngine;
@@ -264,6 +265,8 @@ public class GameTests
         RunOver(player);
         Host.Run(6);
         Assert.Equal(expected, Player.Instance.League);
+        if (expected != league)
+            Assert.Contains(expected > league ? "promoted" : "relegated", Tmp("_changeLeagueMsg"));
     }
 
     [Theory]
@@ -361,6 +364,7 @@ public class GameTests
         Assert.Equal(infinite, Settings.Instance.bCurrentSkin != classic);
         Assert.Equal(infinite, Shown("SkinIcon"));
         Assert.Single(player.GetComponentsInChildren<Animator>());
+        Assert.Single(player.GetComponentsInChildren<BoxCollider>());
     }
 
     [Fact]
@@ -459,6 +463,20 @@ public class GameTests
         }
         Assert.Equal(car, heldBack);
         Assert.True(bot.Alive);
+    }
+
+    // A bot backing away waits at the start of its lane, short of the lane behind it.
+    [Fact]
+    public void RetreatingBotWaitsAtItsLaneStart()
+    {
+        Game();
+        var bot = Bots[0];
+        typeof(ChickenMoverBot).GetField("_controlDelay", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bot, 1f);
+        bot.transform.position = new Vector3(-5.3f, 0, bot.transform.position.z);
+        bot.Direction = Direction.Negative;
+        Host.Run(0.2f);
+        Assert.Equal(Direction.Zero, bot.Direction);
+        Assert.Equal(-5.38f, bot.transform.position.x, 2); // one frame back, then stopped
     }
 
     [Fact]
