@@ -29,7 +29,6 @@ public static class RectEx
         var yMax = Mathf.Max(rect.yMax,
                    other.Select(x => x.yMax)
                    .Aggregate(Mathf.Max));
-        var width = xMax;
-        return Rect.MinMaxRect(xMin, yMin, width, yMax);
+        return Rect.MinMaxRect(xMin, yMin, xMax, yMax);
     }
 }
