@@ -25,7 +25,7 @@ public class Booster : MonoBehaviour
     IEnumerator EndLifeTime()
     {
         // Realtime wait, so the lifetime runs even when timeScale is zero.
-        yield return new WaitForSecondsRealtime( (float)Settings.Instance.BoostersLifeTime );
+        yield return new WaitForSecondsRealtime( Settings.Instance.BoostersLifeTime );
         // Clears the spawner flag so another booster may spawn.
         BoosterSpawner.Instance.BoosterAlive = false;
         Destroy(gameObject);

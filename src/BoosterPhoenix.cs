@@ -24,7 +24,7 @@ public class BoosterPhoenix : MonoBehaviour
         }
         else
         {
-            yield return new WaitForSecondsRealtime((float)Settings.Instance.BoostersLifeTime);
+            yield return new WaitForSecondsRealtime(Settings.Instance.BoostersLifeTime);
         }
         BoostersUI.Instance.OnPhoenixDeactivated();
         Settings.Instance.bPhoenixActive = false;
