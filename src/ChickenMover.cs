@@ -28,7 +28,7 @@ public abstract class ChickenMover : MonoBehaviour
     /// <summary>
     /// Yaw faces the avatar along the leg: 90 degrees for Positive, 270 for Negative.
     /// </summary>
-    public float AvatarEngle { get { return dir == Direction.Negative ? 270 : 90; } }
+    public float AvatarAngle { get { return dir == Direction.Negative ? 270 : 90; } }
   }
   /// <summary>
   /// The path cycles through four legs: out to 0, on to 11.4, back to 0, back to -11.4. Only the
@@ -191,7 +191,7 @@ public abstract class ChickenMover : MonoBehaviour
   void OnReachWP()
   {
     // Turns to face the new leg and stops, so the player must hold again to cross the next road.
-    transform.rotation = Quaternion.Euler(0, _path.current.AvatarEngle, 0);
+    transform.rotation = Quaternion.Euler(0, _path.current.AvatarAngle, 0);
     Direction = Direction.Zero;
 
     if (_cameraController && _path.current.rotateCam)
