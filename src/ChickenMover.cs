@@ -264,7 +264,7 @@ public abstract class ChickenMover : MonoBehaviour
     created.transform.parent = getChildGameObject(gameObject, "AvatarsGO").transform;
     _animator = created.GetComponent<Animator>();
 
-    var i = created.GetComponentInChildren<BoxCollider>();
+    var avatarCollider = created.GetComponentInChildren<BoxCollider>();
 
     if (created.GetComponent<BoxCollider>() != null)
     {
@@ -273,18 +273,18 @@ public abstract class ChickenMover : MonoBehaviour
 
     // The new avatar's collider shape is copied to the BoxCollider on the root, added by the first
     // avatar, and the avatar's own is destroyed. CollisionRect reads the root collider.
-    var added = gameObject.GetComponent<BoxCollider>();
-    if (added == null)
-        added = gameObject.AddComponent<BoxCollider>();
-    added.center = i.center;
-    added.size = i.size;
-    Destroy(i);
+    var rootCollider = gameObject.GetComponent<BoxCollider>();
+    if (rootCollider == null)
+        rootCollider = gameObject.AddComponent<BoxCollider>();
+    rootCollider.center = avatarCollider.center;
+    rootCollider.size = avatarCollider.size;
+    Destroy(avatarCollider);
 
     if(Settings.Instance.PlayerCollisionDisplay)
     {
         var c = GameObject.Find("debug_Cube");
-        c.transform.localPosition = added.center;
-        c.transform.localScale = added.bounds.size;
+        c.transform.localPosition = rootCollider.center;
+        c.transform.localScale = rootCollider.bounds.size;
     }
     if (getChildGameObject(gameObject, "AvatarsGO").transform.childCount > 1)
     {
