@@ -10,7 +10,7 @@ public class ChickenMoverPlayer : ChickenMover
 	  transform.position = new Vector3(this.CurrPath.posFrom, 0, 0);
 	  this.Speed = Settings.Instance.PlayerSpeed;
 
-	  CreateAvatar(GameController.Instance.ChickedData.Find(n => n.charID == Player.Instance.CurrentChicken).chikenPrefab, true);
+	  CreateAvatar(GameController.Instance.ChickenData.Find(n => n.charID == Player.Instance.CurrentChicken).chikenPrefab, true);
 	}
   //===============================================================================
   public override void OnControl()

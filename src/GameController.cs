@@ -25,7 +25,7 @@ public class GameController : MonoBehaviour
     private ChickenMover _player;
 
     public Camera Camera { get { return Camera.main; } }
-    public List<Chicken> ChickedData { get { return playerInformation.characterClass.availableChikens; } }
+    public List<Chicken> ChickenData { get { return playerInformation.characterClass.availableChikens; } }
 
     void Awake()
     {
@@ -72,7 +72,7 @@ public class GameController : MonoBehaviour
 
     GameObject RandomChicken()
     {
-        return ChickedData[Random.Range(0, ChickedData.Count)].chikenPrefab;
+        return ChickenData[Random.Range(0, ChickenData.Count)].chikenPrefab;
     }
 
     public void ChangePlayerAvatarRND()
