@@ -8,7 +8,7 @@ public class CharacterSelection : MonoBehaviour
     public PlayerInformation playerInformation;
 
     BuyButton buyButton;
-    MenuGUI gUI;
+    MenuGUI menuGUI;
     int index;
 	PickCharacter _pickCharacter;
 	[SerializeField]
@@ -29,7 +29,7 @@ public class CharacterSelection : MonoBehaviour
 		buyButton = (BuyButton) g.GetComponent(typeof(BuyButton));
 
         GameObject h = GameObject.Find("Canvas");
-        gUI = (MenuGUI)h.GetComponent(typeof(MenuGUI));
+        menuGUI = (MenuGUI)h.GetComponent(typeof(MenuGUI));
 
         for (int i = 0; i < playerInformation.characterClass.availableChikens.Count; i++) {
             GameObject created = Instantiate(playerInformation.characterClass.availableChikens[i].chikenPrefab, transform.position, transform.rotation);
